@@ -317,7 +317,7 @@ public class InputHandler : MonoBehaviour
         }
         
         // Add tutorial maybe
-        if(_gameManager.playerData.UnlockedLevel == 1 && IsScreenPositionInsideBoard(position) && !isSelectingDirection && _gameManager.tutorialManager.modes == TutorialManager.Modes.STAT)
+        if(_gameManager.playerData.UnlockedLevel == 1 && IsScreenPositionInsideBoard(position) && !isSelectingDirection && _gameManager.tutorialManager.modes == TutorialManager.Modes.tap)
         {
 
             // Only shown when the tap did not start in direction mode, on unlocked level 1.

@@ -111,11 +111,10 @@ public class KonamiManager : MonoBehaviour
 
     private void CheckKonamiSequenceCapacity(string nameOfKonamiObject)
     {
-        // string.Remove returns a new string, and the result is not assigned here, so
-        // konamiSequence is left unchanged.
-        if (konamiSequence.Length > 9)
+        // Drops the oldest digit once nine are held, so the sequence keeps the last nine taps.
+        if (konamiSequence.Length > 8)
         {
-            konamiSequence.Remove(0);
+            konamiSequence = konamiSequence.Remove(0, 1);
         }
         GetNumberForKonamiSequence(nameOfKonamiObject);
     }

@@ -66,7 +66,7 @@ public class WarpElementLevelEditor : BoxLevelEditor
         if (lvlEditorManager.SaveSolutionSteps)
         {
             WarpElement warpElement = new WarpElement(transform.position, extendBox);
-            SolutionStep solutionStep = new SolutionStep(dir, warpElement);
+            SolutionStep solutionStep = new SolutionStep(dir, new RangeElement(warpElement.position, warpElement.range));
             lvlEditorManager.solutionRecorder.AddStep(solutionStep);
         }
         // The undo entry is saved after the extension so blocksTemp holds this move's blocks.
