@@ -95,7 +95,7 @@ public class LevelEditorManager : MonoBehaviour
         undo = new UndoLoaderLevelEditor(this);
         // The first level is loaded only after all helpers exist, since loading uses the colour
         // manager, undo and solution recorder.
-        loadJson.LoadFromJson(levelName(contador));
+        uiButtons.LoadLevel();
         ResetValues();
     }
 

@@ -55,8 +55,7 @@ public class SolutionLoaderLevelEditor
         if (_lvlEditorManager.inputHandler.inputEnabled && loaded && index < solution.solution.Count)
         {
             Transform transform = CheckTouch(solution.solution[index].rangeElements.position);
-            transform.GetComponent<BoxLevelEditor>().ExtendBox(solution.solution[index].direction);
-            index++;
+            transform.GetComponent<BoxLevelEditor>().ExtendBox(solution.solution[index++].direction);
         }
     }
     /// <summary>
