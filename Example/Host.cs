@@ -135,20 +135,35 @@ public class Host
             case "right": step = Vector3.right; break;
             default: throw new ArgumentException("direction is up, down, left or right");
         }
+        // A finger takes a moment to travel, long enough for the touch's own selection preview.
         Input.SimulateTouch(ScreenPointOfCell(x, y), TouchPhase.Began);
-        Simulation.Step();
+        Simulation.Run(0.5f);
         Input.SimulateTouch(ScreenPointOfCell(x + step.x * 2, y + step.y * 2), TouchPhase.Ended);
         Simulation.Step();
     }
 
+    /// <summary>
+    /// An active object by name, else an inactive child of an active one: a button in Unity may
+    /// target an object that its method then activates.
+    /// </summary>
     static GameObject Find(string name)
     {
         GameObject obj = GameObject.Find(name);
-        if (obj == null)
+        if (obj != null)
         {
-            throw new ArgumentException("no active object named " + name);
+            return obj;
         }
-        return obj;
+        foreach (Transform parent in UnityEngine.Object.FindObjectsOfType<Transform>())
+        {
+            foreach (Transform child in parent)
+            {
+                if (child.name == name)
+                {
+                    return child.gameObject;
+                }
+            }
+        }
+        throw new ArgumentException("no object named " + name);
     }
 
     /// <summary>
