@@ -101,10 +101,4 @@ public class EditorScene : ExampleScene
                 ", secondary " + Hex(_manager.colorManager.currentSecundaryColor);
         }
     }
-
-    static string Hex(Color colour)
-    {
-        Color32 c = colour;
-        return "#" + c.r.ToString("X2") + c.g.ToString("X2") + c.b.ToString("X2");
-    }
 }

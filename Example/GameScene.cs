@@ -261,12 +261,6 @@ public class GameScene : ExampleScene
         }
     }
 
-    static string Hex(Color color)
-    {
-        Color32 c = color;
-        return "#" + c.r.ToString("X2") + c.g.ToString("X2") + c.b.ToString("X2");
-    }
-
     static GameObject Make(string name, Transform parent = null)
     {
         var obj = new GameObject(name);

@@ -19,6 +19,12 @@ public abstract class ExampleScene
     public abstract string ScreenName { get; }
 
     public abstract string Colours { get; }
+
+    public static string Hex(Color color)
+    {
+        Color32 c = color;
+        return "#" + c.r.ToString("X2") + c.g.ToString("X2") + c.b.ToString("X2");
+    }
 }
 
 /// <summary>
@@ -37,13 +43,13 @@ public class Host
     }
 
     /// <summary>
-    /// Reads commands until the end of input or "quit", then saves PlayerPrefs as Unity does on
-    /// quitting.
+    /// Reads commands until the end of input, "quit" or the game's own Application.Quit, then saves
+    /// PlayerPrefs as Unity does on quitting.
     /// </summary>
     public void RunAll(TextReader input)
     {
         string line;
-        while ((line = input.ReadLine()) != null && line.Trim() != "quit")
+        while (!Application.quitRequested && (line = input.ReadLine()) != null && line.Trim() != "quit")
         {
             Run(line);
         }
@@ -72,6 +78,14 @@ public class Host
                     break;
                 case "press":
                     Press(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
+                    break;
+                case "network":
+                    if (words[1] != "on" && words[1] != "off")
+                    {
+                        throw new ArgumentException("network is on or off");
+                    }
+                    Application.internetReachability = words[1] == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+                    Simulation.Step();
                     break;
                 case "type":
                     Find(words[1]).GetComponent<InputField>().text = words.Length > 2 ? string.Join(" ", words.Skip(2)) : "";
@@ -120,8 +134,9 @@ public class Host
         if (key != null)
         {
             Input.SimulateKey(keyCode, false);
-            Simulation.Step();
         }
+        // A finger's tap, and the pause before the next touch, outlast a piece's selection preview.
+        Simulation.Run(0.3f);
     }
 
     void Swipe(float x, float y, string direction)
@@ -182,10 +197,18 @@ public class Host
             }
             object[] arguments = argument == null ? new object[0] :
                 new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-            object result = method.Invoke(component, arguments);
-            if (result is IEnumerator routine)
+            try
             {
-                component.StartCoroutine(routine);
+                object result = method.Invoke(component, arguments);
+                if (result is IEnumerator routine)
+                {
+                    component.StartCoroutine(routine);
+                }
+            }
+            catch (TargetInvocationException e)
+            {
+                // Unity logs what a button's handler throws, and the game goes on.
+                Debug.LogException(e.InnerException);
             }
             Simulation.Step();
             return;
@@ -257,7 +280,8 @@ public class Host
     }
 
     /// <summary>
-    /// The current screen, each active Text as "name: text", and the colours in use.
+    /// The current screen, each active Text as "name: text", each active Image as "name: image",
+    /// its colour and its sprite or fill where one is set, and the colours in use.
     /// </summary>
     public string UiText()
     {
@@ -266,6 +290,11 @@ public class Host
         foreach (Text label in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled).OrderBy(t => t.name, StringComparer.Ordinal))
         {
             text.Append(label.name + ": " + label.text.Replace("\n", " ") + "\n");
+        }
+        foreach (Image image in UnityEngine.Object.FindObjectsOfType<Image>().Where(i => i.enabled).OrderBy(i => i.name, StringComparer.Ordinal))
+        {
+            text.Append(image.name + ": image " + ExampleScene.Hex(image.color) + (image.sprite != null ? ", sprite " + image.sprite.name : "")
+                + (image.fillSet ? ", fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : "") + "\n");
         }
         text.Append("colours: " + _scene.Colours + "\n");
         return text.ToString();

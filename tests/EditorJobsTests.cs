@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -143,6 +144,13 @@ public class EditorJobsTests
             Assert.Contains("levelIndex: 0", run.Do("ui"));
             Assert.StartsWith("{\"rows\":8,\"columns\":8,\"rangeElements\":[]", File.ReadAllText(run.DataFile("level0.txt")));
             run.AssertNoErrors();
+
+            // A size that is no number throws in the button's handler: logged, and the editor goes on.
+            board = run.Do("board");
+            Assert.Equal(board, run.Do("type InputField abc", "press LevelEditorManager NewLevel", "board"));
+            Assert.Equal(1, Debug.ErrorCount);
+            Assert.Contains(Debug.Messages, m => m.StartsWith("Exception: System.FormatException"));
+            Assert.Contains("screen: editor play", run.Do("ui"));
         }
     }
 

@@ -61,7 +61,18 @@ public sealed class ExampleRun : IDisposable
         return _output.ToString();
     }
 
-    public string DataFile(string name)
+    /// <summary>
+    /// Reads the commands as the host reads standard input, to their end or the game's own quit,
+    /// and gives what they printed.
+    /// </summary>
+    public string RunAll(string input)
+    {
+        _output.GetStringBuilder().Clear();
+        Host.RunAll(new StringReader(input));
+        return _output.ToString();
+    }
+
+        public string DataFile(string name)
     {
         return Path.Combine(Application.dataPath, "Resources", name);
     }

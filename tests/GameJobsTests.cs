@@ -70,7 +70,7 @@ public class GameJobsTests
             Assert.Contains("screen: menu", ui);
             Assert.Contains("NumberOfLevelMenu: 1\n", ui);
             Assert.Contains("primary #" + primary.r.ToString("X2") + primary.g.ToString("X2") + primary.b.ToString("X2"), ui);
-            Assert.Equal(1f / 99, Game.progressBarFill.fillAmount, 4);
+            Assert.Contains("ProgressBarFill: image #ECF0F1, fill 0.01\n", ui);
             Assert.Equal("HINT(5)", Game.hintText.text);
             Assert.Equal("20 HINTS", Game.nHintsPack1.text);
             Assert.Equal("5 HINTS", Game.nHintsAd.text);
@@ -96,7 +96,7 @@ public class GameJobsTests
             Assert.DoesNotContain(" o", run.Do("tap 3 3", "wait 0.5", "board"));
 
             // The second level's tutorial starts on the first tap on its board.
-            run.Do("tap 3 3", "wait 0.5", "tap 4 3", "wait 4");
+            run.Do("tap 3 3", "swipe 3 3 right", "wait 4");
             Assert.DoesNotContain("Tutorial1", run.Do("ui"));
             string ui = run.Do("tap 0 0", "wait 1", "ui");
             Assert.Contains("Tutorial1: TAP THE SQUARE", ui);
@@ -215,8 +215,9 @@ public class GameJobsTests
         using (var run = new ExampleRun("game", AtLevel(2)))
         {
             Play(run);
-            Assert.False(Game.nextArrow.activeSelf);
-            Assert.True(Game.backArrow.activeSelf);
+            string ui = run.Do("ui");
+            Assert.Contains("BackArrow: image", ui);
+            Assert.DoesNotContain("NextArrow", ui);
             run.Do("press GameManager ButtonBackLevel", "wait 2", "press GameManager ButtonBackLevel", "wait 2");
             Assert.Equal("1", Game.levelText.text);
             Assert.False(Game.backArrow.activeSelf);
@@ -264,18 +265,11 @@ public class GameJobsTests
             ui = run.Do("press GameManager ClosePanelBuy", "wait 1", "ui");
             Assert.Contains("screen: menu", ui);
             Assert.DoesNotContain("HintsPack2", ui);
-            try
-            {
-                Application.internetReachability = NetworkReachability.NotReachable;
-                ui = run.Do("wait 0.1", "press GameManager OpenPanelBuy", "wait 0.5", "ui");
-                Assert.Contains("HintAlertText: NO CONNECTION", ui);
-                Assert.Contains("screen: menu", ui);
-                Assert.False(Game.panelBuy.activeSelf);
-            }
-            finally
-            {
-                Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            }
+            ui = run.Do("network off", "press GameManager OpenPanelBuy", "wait 0.5", "ui");
+            Assert.Contains("HintAlertText: NO CONNECTION", ui);
+            Assert.Contains("screen: menu", ui);
+            Assert.False(Game.panelBuy.activeSelf);
+            Assert.Contains("screen: store", run.Do("network on", "wait 2", "press GameManager OpenPanelBuy", "wait 0.5", "ui"));
             run.AssertNoErrors();
         }
     }
@@ -504,6 +498,19 @@ public class GameJobsTests
             run.Do("press GameManager ClosePanelBuy", "wait 1", "press GameManager LevelSelection", "wait 1");
             Assert.NotNull(GameObject.Find("Pack3"));
             Assert.Null(GameObject.Find("Pack4"));
+            run.AssertNoErrors();
+        }
+    }
+
+    [Fact]
+    public void BackButton_OnMenuQuitsTheGame_OnALevelDoesNot()
+    {
+        using (var run = new ExampleRun("game"))
+        {
+            string output = run.RunAll("press GameManager PlayUnlockedLevelButton\nwait 2\ntap 0 10 Escape\nui\n"
+                + "press GameManager ButtonHome\nwait 1\ntap 0 10 Escape\nui\n");
+            Assert.Contains("screen: level", output);
+            Assert.DoesNotContain("screen: menu", output);
             run.AssertNoErrors();
         }
     }

@@ -72,6 +72,12 @@ namespace UnityEngine
             quitRequested = true;
         }
 
+        internal static void Reset()
+        {
+            quitRequested = false;
+            internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        }
+
         private static string FindDataPath()
         {
             string current = Directory.GetCurrentDirectory();

@@ -27,7 +27,8 @@ namespace UnityEngine
         /// <summary>Frames run since the last Reset; during a frame, that frame's number.</summary>
         public static int FrameCount { get; private set; }
 
-        /// <summary>An empty scene at time 0: everything is destroyed and all pending work dropped; Input, Random and PlayerPrefs start afresh too.</summary>
+        /// <summary>An empty scene at time 0: everything is destroyed and all pending work dropped; Input, Random, PlayerPrefs, the
+        /// connection and the quit request start afresh too.</summary>
         public static void Reset()
         {
             foreach (GameObject go in GameObject.all)
@@ -48,6 +49,7 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             Random.Reset();
+            Application.Reset();
             PlayerPrefs.Reload();
         }
 

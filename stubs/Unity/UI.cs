@@ -17,11 +17,18 @@ namespace UnityEngine.UI
 
         public Sprite sprite;
 
+        /// <summary>Host: whether fillAmount was set, as on a filled image.</summary>
+        public bool fillSet { get; private set; }
+
         /// <summary>Kept within 0 and 1.</summary>
         public float fillAmount
         {
             get { return fillAmountValue; }
-            set { fillAmountValue = System.Math.Clamp(value, 0f, 1f); }
+            set
+            {
+                fillAmountValue = System.Math.Clamp(value, 0f, 1f);
+                fillSet = true;
+            }
         }
     }
 
