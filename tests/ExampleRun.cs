@@ -72,7 +72,7 @@ public sealed class ExampleRun : IDisposable
         return _output.ToString();
     }
 
-        public string DataFile(string name)
+    public string DataFile(string name)
     {
         return Path.Combine(Application.dataPath, "Resources", name);
     }
