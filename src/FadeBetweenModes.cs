@@ -8,7 +8,7 @@ public class FadeBetweenModes : MonoBehaviour
 
     /// <summary>
     /// Restarts the animation from its beginning on layer 0. The image is hidden after time
-    /// seconds, whatever the animation's length.
+    /// seconds, whatever the animation's length; a fade still pending is replaced.
     /// </summary>
     public void PlayFade(Color color, float time)
     {
@@ -17,6 +17,7 @@ public class FadeBetweenModes : MonoBehaviour
         animation.Play("FadeAnimation", 0, 0);
         // The method is called by name, so renaming Desativate silently stops the image from being
         // hidden.
+        CancelInvoke("Desativate");
         Invoke("Desativate", time);
     }
 

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
 /// <summary>
-/// Lazily created singleton; one open request is handled at a time, selected by the _saving flag.
+/// Lazily created singleton; each open request tells SavedGameOpened whether it reads or writes.
 /// </summary>
 public class GPG_CloudSaveSystem
 {
@@ -15,11 +15,6 @@ public class GPG_CloudSaveSystem
 
     static string _saveName = "zhed_progress_save";
 
-    /// <summary>
-    /// Both load and save share SavedGameOpened; this flag decides whether the opened game is read
-    /// or written, so a save started during a load changes how the load's open callback behaves.
-    /// </summary>
-    bool _saving;
     System.Action<string> _loadFromCloudCallback;
     string _saveGameString = string.Empty;
 
@@ -71,15 +66,14 @@ public class GPG_CloudSaveSystem
     {
         Debug.Log("Loading game progress from the cloud.");
 
-        // Cleared before opening so SavedGameOpened reads instead of writing.
-        _saving = false;
         _loadFromCloudCallback = callback;
 
+        // The open callback is told to read, even if a save is opened before it is called.
         ((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution(
                 _saveName,
         DataSource.ReadCacheOrNetwork,
         ConflictResolutionStrategy.UseLongestPlaytime,
-        SavedGameOpened);
+        (SavedGameRequestStatus status, ISavedGameMetadata game) => SavedGameOpened(status, game, false));
     }
 
     public void SaveToCloud(string savedGame)
@@ -91,13 +85,11 @@ public class GPG_CloudSaveSystem
             _saveGameString = savedGame;
             Debug.Log("Saving progress to the cloud... filename: " + _saveName);
 
-            _saving = true;
-
             ((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution(
                 _saveName,
             DataSource.ReadCacheOrNetwork,
             ConflictResolutionStrategy.UseLongestPlaytime,
-            SavedGameOpened);
+            (SavedGameRequestStatus status, ISavedGameMetadata game) => SavedGameOpened(status, game, true));
         }
         else
         {
@@ -105,11 +97,11 @@ public class GPG_CloudSaveSystem
         }
     }
 
-    void SavedGameOpened(SavedGameRequestStatus status, ISavedGameMetadata game)
+    void SavedGameOpened(SavedGameRequestStatus status, ISavedGameMetadata game, bool saving)
     {
         if (status == SavedGameRequestStatus.Success)
         {
-            if (_saving)
+            if (saving)
             {
                 byte[] savedData = ToBytes();
 
@@ -193,8 +185,8 @@ public class GPG_CloudSaveSystem
                 allowDelete,
                 (SelectUIStatus status, ISavedGameMetadata saveGame) =>
                 {
-                    // Manage save UI result
-                    if (status != SelectUIStatus.SavedGameSelected)
+                    // Manage save UI result: an error opens the UI again, closing it ends it
+                    if (status != SelectUIStatus.SavedGameSelected && status != SelectUIStatus.UserClosedUI)
                     {
                         ShowSaveSystemUI(user, callback);
                         return;

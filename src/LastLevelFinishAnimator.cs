@@ -70,13 +70,12 @@ public class LastLevelFinishAnimator : MonoBehaviour, ILevelFinishAnimator
     }
     
     /// <summary>
-    /// GetMouseButton is true every frame while held, so one long press can start
-    /// StartShowingCredits and then GoToHome on later frames.
+    /// GetMouseButtonDown is true only on the frame of the press, so one press makes one step.
     /// </summary>
     void ILevelFinishAnimator.ProcessInput()
     {
 
-        if (Input.GetMouseButton(0))
+        if (Input.GetMouseButtonDown(0))
         {
 
             if (_isShowingEnd)

@@ -302,8 +302,12 @@ public class LevelEditorManager : MonoBehaviour
 
     public void NewLevel()
     {
-        // int.Parse throws if the input field is not an integer.
-        uiButtons.NewLevel(int.Parse(inputField.text));
+        // A field that holds no integer is ignored, as a size below seven is.
+        int size;
+        if (int.TryParse(inputField.text, out size))
+        {
+            uiButtons.NewLevel(size);
+        }
     }
 
     public int numberOfLevels()

@@ -27,8 +27,8 @@ public class NormalElementLevelEditor : BoxLevelEditor
         for (int i = extendBox, j = 0; j < i; j++)
         {
             newPos = pos + (dir * j);
-            // Both axes are checked against the first dimension, so this assumes a square board.
-            if (newPos.y < lvlEditorManager.board.GetLength(0) && newPos.y >= 0 && newPos.x < lvlEditorManager.board.GetLength(0) && newPos.x >= 0)
+            // Each axis is checked against its own dimension of the board.
+            if (newPos.y < lvlEditorManager.board.GetLength(1) && newPos.y >= 0 && newPos.x < lvlEditorManager.board.GetLength(0) && newPos.x >= 0)
             {
                 // When the direction matches dirAux, the goal is recoloured and its animation
                 // stopped.
@@ -119,7 +119,7 @@ public class NormalElementLevelEditor : BoxLevelEditor
             lvlEditorManager.inputHandler.SetInputEnabled(false);
             Vector3 newPos = pos + (dir * (j));
 
-            if (newPos.y < lvlEditorManager.board.GetLength(0) && newPos.y >= 0 && newPos.x < lvlEditorManager.board.GetLength(0) && newPos.x >= 0)
+            if (newPos.y < lvlEditorManager.board.GetLength(1) && newPos.y >= 0 && newPos.x < lvlEditorManager.board.GetLength(0) && newPos.x >= 0)
             {
                 if (lvlEditorManager.board[(int)newPos.x, (int)newPos.y] == null)
                 {

@@ -135,11 +135,15 @@ public class NormalPiece : Box
         }
     }
 
+    // The previews of Preview that have not ended yet
+    int previewsRunning;
+
     // Overrides the general initial preview box to preview once in all four directions
     public override void Preview()
     {
-        // Four previews run at the same time, one per direction, each switching input off and back
-        // on.
+        // Four previews run at the same time, one per direction, each switching input off; the
+        // last one to end switches it back on.
+        previewsRunning = 4;
         StartCoroutine(PreviewFunc(Vector3.up));
         StartCoroutine(PreviewFunc(Vector3.down));
         StartCoroutine(PreviewFunc(Vector3.right));
@@ -200,6 +204,9 @@ public class NormalPiece : Box
             }
         }
 
-        gameManager.inputHandler.SetInputEnabled(true);
+        if (--previewsRunning == 0)
+        {
+            gameManager.inputHandler.SetInputEnabled(true);
+        }
     }
 }

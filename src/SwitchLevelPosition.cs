@@ -104,8 +104,9 @@ public class SwitchLevelPosition
             levelPackParsed.packId = counterPack;
             levelPackParsed.levels.Add(_lvlEditorManager.lvlPackLoader.levelNames[i]);
             
-            // Closes a pack after every tenth level (i = 9, 19, ...) and starts a new one.
-            if ((i + 1) % 10 == 0 && i > 0)
+            // Closes a pack after every tenth level (i = 9, 19, ...) and at the last level, and
+            // starts a new one.
+            if (((i + 1) % 10 == 0 && i > 0) || i == _lvlEditorManager.lvlPackLoader.levelNames.Count - 1)
             {
                 levelPackParsed.colorPrimaryPack = _lvlEditorManager.lvlPackLoader.colorPrimaryPack[i - 1];
                 levelPackParsed.colorSecundaryPack = _lvlEditorManager.lvlPackLoader.colorSecundaryPack[i - 1];

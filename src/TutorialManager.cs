@@ -58,7 +58,6 @@ public class TutorialManager : MonoBehaviour {
         modes = Modes.tap;
         mustPlayFromBeginnig = true;
         pieceTutorial.SetActive(false);
-        wrongWayTutorial.SetActive(false);
         textSquareTutorial.GetComponent<Text>().text = "1";
 
         if (wrongWayTutorial.activeSelf) 
@@ -83,7 +82,6 @@ public class TutorialManager : MonoBehaviour {
         modes = Modes.tap;
         mustPlayFromBeginnig = true;
         pieceTutorial.SetActive(false);
-        wrongWayTutorial.SetActive(false);
         textSquareTutorial.GetComponent<Text>().text = "2";
         if (wrongWayTutorial.activeSelf) 
         {

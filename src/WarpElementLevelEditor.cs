@@ -15,14 +15,14 @@ public class WarpElementLevelEditor : BoxLevelEditor
         Vector3 index = vector3;
         text.gameObject.SetActive(false);
         lvlEditorManager.CleanList(lvlEditorManager.previewGameObjects);
-        // length grows for every occupied non-goal cell, so the box always places extendBox blocks
-        // and skips over anything in the way.
-        for (int length = extendBox, i = 0; i < length; i++)
+        // length grows for every occupied non-goal cell, so the box places up to extendBox blocks
+        // and skips over anything in the way, for one lap of the line at most.
+        for (int length = extendBox, i = 0; i < length && i < lvlEditorManager.board.GetLength(0); i++)
         {
             index = vector3 + (dir * (float)i);
             // Wraps coordinates that leave the board to the other side. On a width of 5, x = 6
-            // becomes 1 and x = -1 becomes 4. It wraps only once, and y also uses the width, so
-            // the board is assumed square.
+            // becomes 1 and x = -1 becomes 4. It wraps only once, which the one lap never passes,
+            // and y also uses the width, so the board is assumed square.
             int i_ = index.x >= lvlEditorManager.board.GetLength(0) ?
                 (int)index.x - lvlEditorManager.board.GetLength(0): index.x < 0 ?
                 (int)index.x + lvlEditorManager.board.GetLength(0) : (int)index.x;
@@ -99,7 +99,7 @@ public class WarpElementLevelEditor : BoxLevelEditor
     {         
         Vector3 vector3 = transform.position;
 
-        for (int length = extendBox, i = 0; i < length; i++)
+        for (int length = extendBox, i = 0; i < length && i < lvlEditorManager.board.GetLength(0); i++)
         {
             lvlEditorManager.inputHandler.SetInputEnabled(false);
             Vector3 index = vector3 + (dir * (float)i);

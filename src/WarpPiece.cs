@@ -28,15 +28,16 @@ public class WarpPiece : Box
         gameManager.CleanList (gameManager.previewGameObjects);
 
 		// nr grows by one for each occupied cell that is skipped, so extendBox counts the empty
-		// cells filled, not the cells walked.
+		// cells filled, not the cells walked; the walk ends after one lap of the line.
 		int nr = extendBox;
 
-		for (int i = 0; i < nr; i++) {
+		for (int i = 0; i < nr && i < gameManager.board.GetLength(0); i++) {
             posBoard = pos + (dir * i);
 
 
-            // Wraps by one board length only; GetLength(0) serves both axes, so the board is taken
-            // to be square. With width 5, x = 5 becomes 0 and x = -1 becomes 4.
+            // Wraps by one board length only, which the one lap never passes; GetLength(0) serves
+            // both axes, so the board is taken to be square. With width 5, x = 5 becomes 0 and
+            // x = -1 becomes 4.
             int x = posBoard.x >= gameManager.board.GetLength(0) ? (int)posBoard.x - gameManager.board.GetLength(0) :
                 posBoard.x < 0 ? (int)posBoard.x + gameManager.board.GetLength(0) :
                 (int)posBoard.x;
@@ -125,10 +126,14 @@ public class WarpPiece : Box
 		}
     }
 
+	// The previews of Preview that have not ended yet
+	int previewsRunning;
+
 	// Overrides the general initial preview box to preview once in all four directions
 	public override void Preview() {
-		// Four previews run at the same time, one per direction, each switching input off and back
-		// on.
+		// Four previews run at the same time, one per direction, each switching input off; the
+		// last one to end switches it back on.
+		previewsRunning = 4;
 		StartCoroutine(PreviewFunc(Vector3.up));
 		StartCoroutine(PreviewFunc(Vector3.down));
 		StartCoroutine(PreviewFunc(Vector3.right));
@@ -141,7 +146,7 @@ public class WarpPiece : Box
 		int nr = extendBox;
 			
 
-		for (int i = 0; i < nr; i++) {
+		for (int i = 0; i < nr && i < gameManager.board.GetLength(0); i++) {
 			gameManager.inputHandler.SetInputEnabled(false);
 			
             Vector3 posBoard = pos + (dir * i);
@@ -185,6 +190,7 @@ public class WarpPiece : Box
 
         }
 
-        gameManager.inputHandler.SetInputEnabled(true);
+        if (--previewsRunning == 0)
+            gameManager.inputHandler.SetInputEnabled(true);
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -145,12 +146,10 @@ public class EditorJobsTests
             Assert.StartsWith("{\"rows\":8,\"columns\":8,\"rangeElements\":[]", File.ReadAllText(run.DataFile("level0.txt")));
             run.AssertNoErrors();
 
-            // A size that is no number throws in the button's handler: logged, and the editor goes on.
+            // A size that is no number is ignored too.
             board = run.Do("board");
             Assert.Equal(board, run.Do("type InputField abc", "press LevelEditorManager NewLevel", "board"));
-            Assert.Equal(1, Debug.ErrorCount);
-            Assert.Contains(Debug.Messages, m => m.StartsWith("Exception: System.FormatException"));
-            Assert.Contains("screen: editor play", run.Do("ui"));
+            run.AssertNoErrors();
         }
     }
 
@@ -168,6 +167,18 @@ public class EditorJobsTests
             Assert.Contains("\"levels\":[\"level0\",\"level1\",\"level2\",\"level4\",\"level5\",\"level3\",\"level6\"",
                 File.ReadAllText(run.DataFile("level_packs_0.json")));
             Assert.Contains("\"colorPrimaryPack\":{\"r\":192,\"g\":57,\"b\":43", File.ReadAllText(run.DataFile("level_packs_1.json")));
+            run.AssertNoErrors();
+        }
+        // With a pack of five, the levels end in a pack of five, which is written too.
+        Action<string> shortPack = folder =>
+        {
+            string pack = Path.Combine(Application.dataPath, "Resources", "level_packs_1.json");
+            File.WriteAllText(pack, File.ReadAllText(pack).Replace(",\"level15\",\"level16\",\"level17\",\"level18\",\"level19\"", ""));
+        };
+        using (var run = new ExampleRun("editor", shortPack))
+        {
+            run.Do(Next, Next, "press LevelEditorManager SaveLevel1Position", Next, "press LevelEditorManager SaveLevel2Position");
+            Assert.EndsWith("\"levels\":[\"level00\",\"level00\",\"level00\",\"level00\",\"level00\"]}", File.ReadAllText(run.DataFile("level_packs_11.json")));
             run.AssertNoErrors();
         }
     }

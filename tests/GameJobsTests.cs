@@ -135,6 +135,22 @@ public class GameJobsTests
             Assert.Equal(" #", Row(board, 4).Substring(2 * (width - 1)));
             run.AssertNoErrors();
         }
+        // A row with fewer free cells than the range: the preview and the move fill them all, once.
+        Action<string> crowded = folder =>
+        {
+            AtLevel(28)(folder);
+            File.WriteAllText(Path.Combine(Application.dataPath, "Resources", "level28.txt"), "{\"rows\":8,\"columns\":8,\"rangeElements\":["
+                + string.Join(",", Enumerable.Range(1, 5).Select(x => "{\"position\":{\"x\":" + x + ",\"y\":4},\"range\":1}"))
+                + "],\"goals\":[{\"position\":{\"x\":6,\"y\":1}}],\"warpElements\":[{\"position\":{\"x\":0,\"y\":4},\"range\":3}]}");
+        };
+        using (var run = new ExampleRun("game", crowded))
+        {
+            Play(run);
+            Assert.Equal("w3 1 1 1 1 1 o o", Row(run.Do("tap 0 4", "wait 0.5", "board"), 4));
+            Assert.Equal(" # 1 1 1 1 1 # #", Row(run.Do("tap -0.8 4", "wait 2", "board"), 4));
+            Assert.True(Game.inputHandler.inputEnabled);
+            run.AssertNoErrors();
+        }
     }
 
     [Fact]
@@ -401,6 +417,11 @@ public class GameJobsTests
             Assert.Contains("NumberOfLevelMenu: 21", ui);
             GPG_CloudSaveSystem.Instance.showUI();
             Assert.Contains(Debug.Messages, m => m.Contains("SavedGameSelected zhed_progress_save"));
+            // With no save to pick the player closes the picker, and it stays closed.
+            Directory.Delete(Path.Combine(Application.persistentDataPath, "savedgames"), true);
+            GPG_CloudSaveSystem.Instance.showUI();
+            Assert.Contains(Debug.Messages, m => m.Contains("UserClosedUI"));
+            Assert.DoesNotContain(Debug.Messages, m => m.Contains("left open"));
             run.AssertNoErrors();
         }
         Action<string> behind = folder =>
