@@ -41,20 +41,20 @@ public class NormalElementLevelEditor : BoxLevelEditor
                 // An empty cell receives a new block, recorded for undo.
                 if (lvlEditorManager.board[(int)newPos.x, (int)newPos.y] == null)
                 {
-                    GameObject aux = Instantiate(prefabBox.gameObject, newPos, Quaternion.identity);
-                    lvlEditorManager.undo.blocksTemp.Add(aux); //NewBox
+                    GameObject block = Instantiate(prefabBox.gameObject, newPos, Quaternion.identity);
+                    lvlEditorManager.undo.blocksTemp.Add(block); //NewBox
 
-                    aux.GetComponent<SpriteRenderer>().color = lvlEditorManager.colorManager.PrimaryColor();
-                    lvlEditorManager.board[(int)newPos.x, (int)newPos.y] = aux;
+                    block.GetComponent<SpriteRenderer>().color = lvlEditorManager.colorManager.PrimaryColor();
+                    lvlEditorManager.board[(int)newPos.x, (int)newPos.y] = block;
                     lvlEditorManager.board[(int)newPos.x, (int)newPos.y].name = "0";
                 }
                 else if (lvlEditorManager.board[(int)newPos.x, (int)newPos.y].tag == "Finish")
                 {
                     lvlEditorManager.board[(int)newPos.x, (int)newPos.y].SetActive(false);
-                    GameObject aux = Instantiate(prefabBox.gameObject, newPos, Quaternion.identity);
-                    lvlEditorManager.undo.blocksTemp.Add(aux); //NewBox
-                    aux.GetComponent<SpriteRenderer>().color = lvlEditorManager.colorManager.PrimaryColor();
-                    lvlEditorManager.board[(int)newPos.x, (int)newPos.y] = aux;
+                    GameObject block = Instantiate(prefabBox.gameObject, newPos, Quaternion.identity);
+                    lvlEditorManager.undo.blocksTemp.Add(block); //NewBox
+                    block.GetComponent<SpriteRenderer>().color = lvlEditorManager.colorManager.PrimaryColor();
+                    lvlEditorManager.board[(int)newPos.x, (int)newPos.y] = block;
                     lvlEditorManager.board[(int)newPos.x, (int)newPos.y].name = prefabBox.name;
 
                     finishedLevel = true;
@@ -123,22 +123,22 @@ public class NormalElementLevelEditor : BoxLevelEditor
             {
                 if (lvlEditorManager.board[(int)newPos.x, (int)newPos.y] == null)
                 {
-                    GameObject aux = Instantiate(previewCircle, newPos, Quaternion.identity);
-                    aux.GetComponent<SpriteRenderer>().color = lvlEditorManager.colorManager.PrimaryColor();
-                    aux.name = "PreviewCircle";
-                    lvlEditorManager.previewGameObjects.Add(aux);
+                    GameObject circle = Instantiate(previewCircle, newPos, Quaternion.identity);
+                    circle.GetComponent<SpriteRenderer>().color = lvlEditorManager.colorManager.PrimaryColor();
+                    circle.name = "PreviewCircle";
+                    lvlEditorManager.previewGameObjects.Add(circle);
                 }
                 else if (lvlEditorManager.board[(int)newPos.x, (int)newPos.y].tag == "Finish")
                 {
                     GameObject finish = lvlEditorManager.board[(int)newPos.x, (int)newPos.y];
 
-                    GameObject aux = Instantiate(previewCircle, newPos, Quaternion.identity);
-                    aux.GetComponent<SpriteRenderer>().color = lvlEditorManager.colorManager.PrimaryColor();
-                    aux.name = "PreviewCircle";
+                    GameObject circle = Instantiate(previewCircle, newPos, Quaternion.identity);
+                    circle.GetComponent<SpriteRenderer>().color = lvlEditorManager.colorManager.PrimaryColor();
+                    circle.name = "PreviewCircle";
                     // The circle on the goal is hidden but kept in the preview list so it is
                     // removed with the others.
-                    aux.GetComponent<SpriteRenderer>().enabled = false;
-                    lvlEditorManager.previewGameObjects.Add(aux);
+                    circle.GetComponent<SpriteRenderer>().enabled = false;
+                    lvlEditorManager.previewGameObjects.Add(circle);
 
                     finish.GetComponent<SpriteRenderer>().color = lvlEditorManager.colorManager.PrimaryColor();
                 }

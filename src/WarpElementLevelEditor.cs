@@ -10,51 +10,51 @@ public class WarpElementLevelEditor : BoxLevelEditor
     {
         lvlEditorManager.inputHandler.SetInputEnabled(false);
 
-        Vector3 vector3 = transform.position; 
+        Vector3 pos = transform.position; 
 
-        Vector3 index = vector3;
+        Vector3 posBoard = pos;
         text.gameObject.SetActive(false);
         lvlEditorManager.CleanList(lvlEditorManager.previewGameObjects);
         // length grows for every occupied non-goal cell, so the box places up to extendBox blocks
         // and skips over anything in the way, for one lap of the line at most.
         for (int length = extendBox, i = 0; i < length && i < lvlEditorManager.board.GetLength(0); i++)
         {
-            index = vector3 + (dir * (float)i);
+            posBoard = pos + (dir * i);
             // Wraps coordinates that leave the board to the other side. On a width of 5, x = 6
             // becomes 1 and x = -1 becomes 4. It wraps only once, which the one lap never passes,
             // and y also uses the width, so the board is assumed square.
-            int i_ = index.x >= lvlEditorManager.board.GetLength(0) ?
-                (int)index.x - lvlEditorManager.board.GetLength(0): index.x < 0 ?
-                (int)index.x + lvlEditorManager.board.GetLength(0) : (int)index.x;
-            int _i = index.y >= lvlEditorManager.board.GetLength(0) ?
-                (int)index.y - lvlEditorManager.board.GetLength(0) : index.y < 0 ?
-                (int)index.y + lvlEditorManager.board.GetLength(0) : (int)index.y;
+            int x = posBoard.x >= lvlEditorManager.board.GetLength(0) ?
+                (int)posBoard.x - lvlEditorManager.board.GetLength(0): posBoard.x < 0 ?
+                (int)posBoard.x + lvlEditorManager.board.GetLength(0) : (int)posBoard.x;
+            int y = posBoard.y >= lvlEditorManager.board.GetLength(0) ?
+                (int)posBoard.y - lvlEditorManager.board.GetLength(0) : posBoard.y < 0 ?
+                (int)posBoard.y + lvlEditorManager.board.GetLength(0) : (int)posBoard.y;
             // Stops the goal highlight from the preview once the chosen direction is committed.
             if (dir == dirAux)
             {
                 GameObject.FindGameObjectWithTag("Finish").GetComponent<SpriteRenderer>().color = lvlEditorManager.colorManager.PrimaryColor();
                 GameObject.FindGameObjectWithTag("Finish").GetComponent<Animator>().enabled = false;
             }
-            if (lvlEditorManager.board[i_, _i] == null)
+            if (lvlEditorManager.board[x, y] == null)
             {
-                GameObject gameObject = Instantiate(prefabBox.gameObject, new Vector2((float)i_, (float)_i), Quaternion.identity);
-                lvlEditorManager.undo.blocksTemp.Add(gameObject);
-                gameObject.GetComponent<SpriteRenderer>().color = lvlEditorManager.colorManager.PrimaryColor();
-                lvlEditorManager.board[i_, _i] = gameObject;
-                lvlEditorManager.board[i_, _i].name = "0";
+                GameObject block = Instantiate(prefabBox.gameObject, new Vector2(x, y), Quaternion.identity);
+                lvlEditorManager.undo.blocksTemp.Add(block);
+                block.GetComponent<SpriteRenderer>().color = lvlEditorManager.colorManager.PrimaryColor();
+                lvlEditorManager.board[x, y] = block;
+                lvlEditorManager.board[x, y].name = "0";
             }
             else
             {
                 // Reaching a goal hides it, places the last block there and ends the extension
                 // early.
-                if (lvlEditorManager.board[i_, _i].tag == "Finish")
+                if (lvlEditorManager.board[x, y].tag == "Finish")
                 {
-                    lvlEditorManager.board[i_, _i].SetActive(false);
-                    GameObject gameObject = Instantiate(prefabBox.gameObject, new Vector2((float)i_, (float)_i), Quaternion.identity);
-                    lvlEditorManager.undo.blocksTemp.Add(gameObject);
-                    gameObject.GetComponent<SpriteRenderer>().color = lvlEditorManager.colorManager.PrimaryColor();
-                    lvlEditorManager.board[i_, _i] = gameObject;
-                    lvlEditorManager.board[i_, _i].name = prefabBox.name;
+                    lvlEditorManager.board[x, y].SetActive(false);
+                    GameObject block = Instantiate(prefabBox.gameObject, new Vector2(x, y), Quaternion.identity);
+                    lvlEditorManager.undo.blocksTemp.Add(block);
+                    block.GetComponent<SpriteRenderer>().color = lvlEditorManager.colorManager.PrimaryColor();
+                    lvlEditorManager.board[x, y] = block;
+                    lvlEditorManager.board[x, y].name = prefabBox.name;
                     finishedLevel = true;
                     break;
                 }
@@ -97,31 +97,31 @@ public class WarpElementLevelEditor : BoxLevelEditor
     /// </summary>
     public override void PreviewFunc(Vector3 dir)
     {         
-        Vector3 vector3 = transform.position;
+        Vector3 pos = transform.position;
 
         for (int length = extendBox, i = 0; i < length && i < lvlEditorManager.board.GetLength(0); i++)
         {
             lvlEditorManager.inputHandler.SetInputEnabled(false);
-            Vector3 index = vector3 + (dir * (float)i);
-            int i_ = index.x >= lvlEditorManager.board.GetLength(0) ?
-               (int)index.x - lvlEditorManager.board.GetLength(0) : index.x < 0 ?
-               (int)index.x + lvlEditorManager.board.GetLength(0) : (int)index.x;
-            int _i = index.y >= lvlEditorManager.board.GetLength(0) ?
-                (int)index.y - lvlEditorManager.board.GetLength(0) : index.y < 0 ?
-                (int)index.y + lvlEditorManager.board.GetLength(0) : (int)index.y;
-            if (lvlEditorManager.board[i_, _i] == null)
+            Vector3 posBoard = pos + (dir * i);
+            int x = posBoard.x >= lvlEditorManager.board.GetLength(0) ?
+               (int)posBoard.x - lvlEditorManager.board.GetLength(0) : posBoard.x < 0 ?
+               (int)posBoard.x + lvlEditorManager.board.GetLength(0) : (int)posBoard.x;
+            int y = posBoard.y >= lvlEditorManager.board.GetLength(0) ?
+                (int)posBoard.y - lvlEditorManager.board.GetLength(0) : posBoard.y < 0 ?
+                (int)posBoard.y + lvlEditorManager.board.GetLength(0) : (int)posBoard.y;
+            if (lvlEditorManager.board[x, y] == null)
             { 
-                GameObject preview = Instantiate(previewCircle, new Vector2((float)i_, (float)_i), Quaternion.identity);
+                GameObject preview = Instantiate(previewCircle, new Vector2(x, y), Quaternion.identity);
                 preview.GetComponent<SpriteRenderer>().color = lvlEditorManager.colorManager.PrimaryColor();
                 preview.name = "PreviewCircle";
                 lvlEditorManager.previewGameObjects.Add(preview);
             }
             else
             {
-                if (lvlEditorManager.board[i_, _i].tag=="Finish")
+                if (lvlEditorManager.board[x, y].tag=="Finish")
                 {
-                    GameObject go = lvlEditorManager.board[i_, _i];
-                    GameObject previewGO = Instantiate(previewCircle, new Vector2((float)i_, (float)_i), Quaternion.identity);
+                    GameObject go = lvlEditorManager.board[x, y];
+                    GameObject previewGO = Instantiate(previewCircle, new Vector2(x, y), Quaternion.identity);
                     previewGO.GetComponent<SpriteRenderer>().color = lvlEditorManager.colorManager.PrimaryColor();
                     previewGO.name = "PreviewCircle";
                     previewGO.GetComponent<SpriteRenderer>().enabled = false;

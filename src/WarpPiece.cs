@@ -56,24 +56,24 @@ public class WarpPiece : Box
 				gameManager.CancelFinishBlockAnimation();
 			}
 
-			if (gameManager.board[(int)x, (int)y] == null) {
-				GameObject Go = Instantiate(prefabBox.gameObject, new Vector2((int)x, (int)y), Quaternion.identity);
+			if (gameManager.board[x, y] == null) {
+				GameObject Go = Instantiate(prefabBox.gameObject, new Vector2(x, y), Quaternion.identity);
 				gameManager.undo.blocksTemp.Add(Go);
 				Go.GetComponent<SpriteRenderer>().color = gameManager.colorManager.PrimaryColor();
-				gameManager.board[(int)x, (int)y] = Go;
-				gameManager.board[(int)x, (int)y].name = "0";
+				gameManager.board[x, y] = Go;
+				gameManager.board[x, y].name = "0";
 				yield return new WaitForSeconds(0.03f);
-			} else if (gameManager.board[(int)x, (int)y].tag == "Finish") {
+			} else if (gameManager.board[x, y].tag == "Finish") {
 
 				// The finish marker is hidden, not destroyed, and a block takes its place in the
 				// board cell.
 				gameManager.board[x, y].SetActive(false);
 				// instantiate a block
-				GameObject Go = Instantiate(prefabBox.gameObject, new Vector2((int)x, (int)y), Quaternion.identity);
+				GameObject Go = Instantiate(prefabBox.gameObject, new Vector2(x, y), Quaternion.identity);
 				gameManager.undo.blocksTemp.Add(Go);
 				Go.GetComponent<SpriteRenderer>().color = gameManager.colorManager.PrimaryColor();
-				gameManager.board[(int)x, (int)y] = Go;
-				gameManager.board[(int)x, (int)y].name = prefabBox.name;
+				gameManager.board[x, y] = Go;
+				gameManager.board[x, y].name = prefabBox.name;
 				finishedLevel = true;
 				yield return new WaitForSeconds (0.3f);
 				gameManager.soundManager.PlayFinishReachedSound ();
@@ -162,16 +162,16 @@ public class WarpPiece : Box
                 posBoard.y < 0 ? (int)posBoard.y + gameManager.board.GetLength(0) :
                 (int)posBoard.y;
 
-            if (gameManager.board[(int)x, (int)y] == null) {
-				GameObject Go = Instantiate (previewCircle, new Vector2((int)x, (int)y), Quaternion.identity);
+            if (gameManager.board[x, y] == null) {
+				GameObject Go = Instantiate (previewCircle, new Vector2(x, y), Quaternion.identity);
 				Go.GetComponent<SpriteRenderer>().color = gameManager.colorManager.PrimaryColor();
 				Go.name = "PreviewCircle";
 				gameManager.previewGameObjects.Add (Go);
                 
                 yield return new WaitForSeconds(0.05f);
-			} else if(gameManager.board[(int)x, (int)y].tag == "Finish") {
-				GameObject finishGO = gameManager.board[(int)x,(int)y];
-				GameObject Go = Instantiate (previewCircle, new Vector2((int)x, (int)y), Quaternion.identity);
+			} else if(gameManager.board[x, y].tag == "Finish") {
+				GameObject finishGO = gameManager.board[x,y];
+				GameObject Go = Instantiate (previewCircle, new Vector2(x, y), Quaternion.identity);
 				Go.GetComponent<SpriteRenderer>().color = gameManager.colorManager.PrimaryColor();
 				Go.name = "PreviewCircle";
 				// A hidden circle on the finish cell is kept in previewGameObjects so clearing the
