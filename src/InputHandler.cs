@@ -519,19 +519,19 @@ private float GetMinimumSwipeScreenDistance()
         // Stays null when the holder has no touchable children.
         Transform foundTransform = null;
         
-        // the maximum radius where it will get other transforms
-        float SHORTEST_DISTANCE = float.MaxValue;
+        // the distance of the closest transform found so far
+        float shortestDistance = float.MaxValue;
         // Only the single closest touchable counts, and only if it lies within 0.7 world units;
         // otherwise null is returned.
-        float MAXIMUM_RADIUS = 0.7f;
+        const float MAXIMUM_RADIUS = 0.7f;
         //Find the transform which is closest to the touched position
-        GameObject touchableGameObject = GameObject.Find("LevelGameObjectsHolder");
+        GameObject levelGameObjectsHolder = GameObject.Find("LevelGameObjectsHolder");
         // GameObject.Find returns null when no "LevelGameObjectsHolder" exists, and this line
         // would then throw.
-        for (int i = 0; i < touchableGameObject.transform.childCount; i++)
+        for (int i = 0; i < levelGameObjectsHolder.transform.childCount; i++)
         {
 
-            Transform singleTransform = touchableGameObject.transform.GetChild(i);
+            Transform singleTransform = levelGameObjectsHolder.transform.GetChild(i);
             
             // only handle transforms which are touchable
             if(!singleTransform.tag.Equals("touchable"))
@@ -545,17 +545,17 @@ private float GetMinimumSwipeScreenDistance()
             
             // find the distance
             float distance = (newPosition - singleTransform.position).magnitude;
-            if(distance < SHORTEST_DISTANCE)
+            if(distance < shortestDistance)
             {
 
                 foundTransform = singleTransform;
-                SHORTEST_DISTANCE = distance;
+                shortestDistance = distance;
 
             }
         }
 
         // If the transform was nearby, return it. Otherwise return a null transform.
-        return SHORTEST_DISTANCE < MAXIMUM_RADIUS ? foundTransform : null;
+        return shortestDistance < MAXIMUM_RADIUS ? foundTransform : null;
         
     }
     

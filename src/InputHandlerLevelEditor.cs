@@ -37,16 +37,16 @@ public class InputHandlerLevelEditor : MonoBehaviour
 
     private void ProcessDirections()
     {
-        Transform selectedTransformTemp;
-        if (lvlEditorManager.GetSelectedTransform() != (null))
+        Transform selectedTransform;
+        if (lvlEditorManager.GetSelectedTransform() != null)
         {
-            selectedTransformTemp = lvlEditorManager.GetSelectedTransform();
+            selectedTransform = lvlEditorManager.GetSelectedTransform();
         }
         else
         {
-            selectedTransformTemp = null;
+            selectedTransform = null;
         }
-        bool istsAux = lvlEditorManager.IsSelectingDirection();
+        bool isSelectingDirection = lvlEditorManager.IsSelectingDirection();
         if (Input.GetMouseButtonDown(0) && inputEnabled)
         {
             // Preview
@@ -54,12 +54,12 @@ public class InputHandlerLevelEditor : MonoBehaviour
             Transform checkTransform = CheckTouch(Input.mousePosition);
 
 
-            if (checkTransform != (null))
+            if (checkTransform != null)
             {
                 lvlEditorManager.RemovePreviews();
                 // Clicking the selected box again deselects it; clicking another box selects it
                 // and shows its reach.
-                if (selectedTransformTemp == checkTransform)
+                if (selectedTransform == checkTransform)
                 {
                     lvlEditorManager.SetSelected(null);
                     lvlEditorManager.SetSelectingDirection(false);
@@ -74,12 +74,12 @@ public class InputHandlerLevelEditor : MonoBehaviour
         }
 
         //get what did it choose to extend and if the user didnt choose already
-        selectedTransformTemp = lvlEditorManager.GetSelectedTransform();
+        selectedTransform = lvlEditorManager.GetSelectedTransform();
         // Selection is read again here because the click above may have just changed it.
-        istsAux = lvlEditorManager.IsSelectingDirection();
+        isSelectingDirection = lvlEditorManager.IsSelectingDirection();
 
         // A box that has already extended is not extended again.
-        if (istsAux && !selectedTransformTemp.GetComponent<BoxLevelEditor>().DidExtension)
+        if (isSelectingDirection && !selectedTransform.GetComponent<BoxLevelEditor>().DidExtension)
         {
             if (Input.GetMouseButtonDown(0) && inputEnabled)
             {
@@ -92,12 +92,9 @@ public class InputHandlerLevelEditor : MonoBehaviour
 
                     Transform checkTransform = CheckTouch(Input.mousePosition);
 
-                    if (checkTransform != selectedTransformTemp)
+                    if (checkTransform != selectedTransform)
                     {
-                        Vector3 dir;
-
-
-                        dir = Camera.main.ScreenToWorldPoint(Input.mousePosition) - selectedTransformTemp.position;
+                        Vector3 dir = Camera.main.ScreenToWorldPoint(Input.mousePosition) - selectedTransform.position;
                         dir.Set(dir.x, dir.y, 0);
                         dir = Vector3.Normalize(dir);
                         // The click direction is snapped to the dominant axis; an exact diagonal
@@ -105,23 +102,23 @@ public class InputHandlerLevelEditor : MonoBehaviour
                         // still ends.
                         if (dir.x < 0 && Mathf.Abs(dir.x) > Mathf.Abs(dir.y))
                         { //left
-                            selectedTransformTemp.GetComponent<BoxLevelEditor>().ExtendBox(Vector3.left);
+                            selectedTransform.GetComponent<BoxLevelEditor>().ExtendBox(Vector3.left);
                         }
                         else if (dir.x > 0 && Mathf.Abs(dir.x) > Mathf.Abs(dir.y))
                         {//right
 
-                            selectedTransformTemp.GetComponent<BoxLevelEditor>().ExtendBox(Vector3.right);
+                            selectedTransform.GetComponent<BoxLevelEditor>().ExtendBox(Vector3.right);
                         }
                         else if (dir.y > 0 && Mathf.Abs(dir.x) < Mathf.Abs(dir.y)) //up
 
                         {
-                            selectedTransformTemp.GetComponent<BoxLevelEditor>().ExtendBox(Vector3.up);
+                            selectedTransform.GetComponent<BoxLevelEditor>().ExtendBox(Vector3.up);
                         }
                         else if (dir.y < 0 && Mathf.Abs(dir.x) < Mathf.Abs(dir.y))
 
                         { //down
 
-                            selectedTransformTemp.GetComponent<BoxLevelEditor>().ExtendBox(Vector3.down);
+                            selectedTransform.GetComponent<BoxLevelEditor>().ExtendBox(Vector3.down);
                         }
                         lvlEditorManager.SetSelectingDirection(false);
                     }
@@ -133,8 +130,7 @@ public class InputHandlerLevelEditor : MonoBehaviour
 
     public Vector3 CheckTouchPosition(Vector3 touchPosition)
     {
-        Vector3 worldPoint = Camera.main.ScreenToWorldPoint(touchPosition);
-        return worldPoint;
+        return Camera.main.ScreenToWorldPoint(touchPosition);
     }
 
     public bool TouchInsideOfBoard()

@@ -47,12 +47,12 @@ public class KonamiManager : MonoBehaviour
         GameObject obj = new GameObject();
         obj.name = "KonamiManager";
         
-        KonamiManager fpsMonitorVisuals = obj.AddComponent<KonamiManager>();
+        KonamiManager konamiManager = obj.AddComponent<KonamiManager>();
 
-        fpsMonitorVisuals.GameManager = gameManager;
-        fpsMonitorVisuals.PlayerData = playerData;
+        konamiManager.GameManager = gameManager;
+        konamiManager.PlayerData = playerData;
 
-        return fpsMonitorVisuals;
+        return konamiManager;
 
     }
 
@@ -91,9 +91,9 @@ public class KonamiManager : MonoBehaviour
     private void CheckTouch(Vector3 touchPosition)
     {
 
-        Vector3 tp = Camera.main.ScreenToWorldPoint(touchPosition);
+        Vector3 worldPoint = Camera.main.ScreenToWorldPoint(touchPosition);
  
-        Collider2D targetObject = Physics2D.OverlapPoint(tp);
+        Collider2D targetObject = Physics2D.OverlapPoint(worldPoint);
 
         if (targetObject != null && targetObject.tag == "Konami")
         {

@@ -11,7 +11,7 @@ public class LevelEditor : MonoBehaviour
     /// When true the game's InputHandler owns input and this editor ignores clicks; EditLevel flips
     /// both together.
     /// </summary>
-    private bool input;
+    private bool inputEnabled;
 
     public static LevelEditor Create(LevelEditorManager lvlEditorManager)
     {
@@ -30,7 +30,7 @@ public class LevelEditor : MonoBehaviour
     void Start()
     {
         
-        input = true;
+        inputEnabled = true;
 
     }
 
@@ -39,7 +39,7 @@ public class LevelEditor : MonoBehaviour
     {
 
         // The editor only reads clicks while the game input is off.
-        if (Input.GetMouseButtonDown(0) && !input)
+        if (Input.GetMouseButtonDown(0) && !inputEnabled)
         {
 
             Vector3 position = CheckTouchPosition(Input.mousePosition);
@@ -168,9 +168,9 @@ public class LevelEditor : MonoBehaviour
     public void EditLevel()
     {
         // Set states of the two bools.
-        input = !_lvlEditorManager.inputHandler.inputEnabled;
+        inputEnabled = !_lvlEditorManager.inputHandler.inputEnabled;
 
-        _lvlEditorManager.inputHandler.SetInputEnabled(input);
+        _lvlEditorManager.inputHandler.SetInputEnabled(inputEnabled);
 
     }
 
@@ -233,9 +233,7 @@ public class LevelEditor : MonoBehaviour
 
     private Vector3 CheckTouchPosition(Vector3 touchPosition)
     {
-        Vector3 tp = Camera.main.ScreenToWorldPoint(touchPosition);
-
-        return tp;
+        return Camera.main.ScreenToWorldPoint(touchPosition);
     }
     
 

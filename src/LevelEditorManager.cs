@@ -79,7 +79,7 @@ public class LevelEditorManager : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        inputHandler = this.gameObject.AddComponent<InputHandlerLevelEditor>() as InputHandlerLevelEditor;
+        inputHandler = this.gameObject.AddComponent<InputHandlerLevelEditor>();
         inputHandler.SetInputEnabled(true);
         lvlPackLoader = new LevelPackConfigLevelEditor(this);
         colorManager = new ColorManagerLevelEditor(this);
