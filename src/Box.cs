@@ -29,10 +29,10 @@ public class Box : MonoBehaviour
 		tag = gameObject.tag;
 	}
 
-	public void Init(int id)
+	public void Init(int range)
 	{
-		extendBox = id;
-		text.text = id.ToString();
+		extendBox = range;
+		text.text = range.ToString();
 	}
 
 	public virtual void Extend(Vector3 dir)

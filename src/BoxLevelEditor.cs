@@ -29,10 +29,10 @@ public class BoxLevelEditor : MonoBehaviour
         // the box was retagged "Blocks".
         tag = this.gameObject.tag;
     }
-    public void Init(int id)
+    public void Init(int range)
     {
-        extendBox = id;
-        text.text = id.ToString();
+        extendBox = range;
+        text.text = range.ToString();
     }
 
     public virtual void ExtendBox(Vector3 dir)

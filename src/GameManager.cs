@@ -442,7 +442,7 @@ public class GameManager : MonoBehaviour
         GameObject[] finishList = GameObject.FindGameObjectsWithTag("Finish");
         foreach (GameObject finishBlock in finishList)
         {
-            finishBlock.GetComponent<SpriteRenderer>().color = loadLevelFromJson.corAux;
+            finishBlock.GetComponent<SpriteRenderer>().color = loadLevelFromJson.finishColor;
             finishBlock.GetComponent<Animator>().enabled = false;
         }
     }

@@ -74,8 +74,8 @@ public class LevelFinishAnimator : MonoBehaviour, ILevelFinishAnimator
 
 		// Retagging makes every piece untouchable and lets the fade-out find them all with one tag
 		// search.
-		GameObject [] finishs = GameObject.FindGameObjectsWithTag("Finish");
-		foreach (GameObject finish in finishs)
+		GameObject [] finishes = GameObject.FindGameObjectsWithTag("Finish");
+		foreach (GameObject finish in finishes)
 			finish.tag = "Blocks";
 		GameObject [] gameObjects = GameObject.FindGameObjectsWithTag("touchable");
 		for (int i = 0; i < gameObjects.Length; i++)
@@ -145,12 +145,12 @@ public class LevelFinishAnimator : MonoBehaviour, ILevelFinishAnimator
             _gameManager.playerData.CurrentLevel++;
             if (_gameManager.playerData.CurrentLevel > _gameManager.playerData.UnlockedLevel)
             {
-                _gameManager.playerData.UnlockedLevel = ++_gameManager.playerData.UnlockedLevel;
+                _gameManager.playerData.UnlockedLevel++;
             }
             StopAllCoroutines();
-            string numberOfLevel = _gameManager.levelPackLoader.levelNames[_gameManager.playerData.CurrentLevel];
-            _gameManager.solutionLoader.ReadSolution(numberOfLevel);
-            StartCoroutine(_gameManager.loadLevelFromJson.LoadFromJson(numberOfLevel, this));
+            string levelToLoad = _gameManager.levelPackLoader.levelNames[_gameManager.playerData.CurrentLevel];
+            _gameManager.solutionLoader.ReadSolution(levelToLoad);
+            StartCoroutine(_gameManager.loadLevelFromJson.LoadFromJson(levelToLoad, this));
         }
 		if (_gameManager.playerData.UnlockedLevel>1)
 			_gameManager.VerifyArrows ();

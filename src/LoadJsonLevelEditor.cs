@@ -15,7 +15,7 @@ public class LoadJsonLevelEditor
     /// </summary>
     public void LoadFromJson(string levelName)
     {
-        _lvlEditorManager.solutionRecorder.numberOfLevel = levelName;
+        _lvlEditorManager.solutionRecorder.levelName = levelName;
         //Colors
         _lvlEditorManager.colorManager.UpdateColors();
 
@@ -56,15 +56,15 @@ public class LoadJsonLevelEditor
                 int x = (int)p.position.x;
                 int y = (int)p.position.y;
                 int range = p.range;
-                GameObject normalEj = Object.Instantiate(_lvlEditorManager.normalElementPrefab,
+                GameObject normalElement = Object.Instantiate(_lvlEditorManager.normalElementPrefab,
                         new Vector3(x, y, 0),
-                        Quaternion.identity) as GameObject;
-                _lvlEditorManager.colorManager.SetColorForObjectsOFLevel(normalEj.GetComponent<SpriteRenderer>());
-                normalEj.GetComponent<BoxLevelEditor>().Init(range);
-                normalEj.transform.parent = _lvlEditorManager.levelGameObjectsHolder.transform;
+                        Quaternion.identity);
+                _lvlEditorManager.colorManager.SetColorForObjectsOFLevel(normalElement.GetComponent<SpriteRenderer>());
+                normalElement.GetComponent<BoxLevelEditor>().Init(range);
+                normalElement.transform.parent = _lvlEditorManager.levelGameObjectsHolder.transform;
                 // Positions are truncated to int; an element on the same cell as an earlier one
                 // replaces it in the board.
-                _lvlEditorManager.board[x, y] = normalEj;
+                _lvlEditorManager.board[x, y] = normalElement;
             }
 
 
@@ -75,7 +75,7 @@ public class LoadJsonLevelEditor
 
                 GameObject finish = Object.Instantiate(_lvlEditorManager.finish_prefab,
                         new Vector3(x, y, 0),
-                        Quaternion.identity) as GameObject;
+                        Quaternion.identity);
                 finish.transform.parent = _lvlEditorManager.levelGameObjectsHolder.transform;
                 _lvlEditorManager.board[x, y] = finish;
             }
@@ -86,13 +86,13 @@ public class LoadJsonLevelEditor
                 int y = (int)p.position.y;
                 int range = p.range;
 
-                GameObject warpEjemplo = Object.Instantiate(_lvlEditorManager.warpElementPrefab,
+                GameObject warpElement = Object.Instantiate(_lvlEditorManager.warpElementPrefab,
                     new Vector3(x, y, 0),
-                    Quaternion.identity) as GameObject;
-                _lvlEditorManager.colorManager.SetColorForObjectsOFLevel(warpEjemplo.GetComponent<SpriteRenderer>());
-                warpEjemplo.GetComponent<BoxLevelEditor>().Init(range);
-                warpEjemplo.transform.parent = _lvlEditorManager.levelGameObjectsHolder.transform;
-                _lvlEditorManager.board[x, y] = warpEjemplo;
+                    Quaternion.identity);
+                _lvlEditorManager.colorManager.SetColorForObjectsOFLevel(warpElement.GetComponent<SpriteRenderer>());
+                warpElement.GetComponent<BoxLevelEditor>().Init(range);
+                warpElement.transform.parent = _lvlEditorManager.levelGameObjectsHolder.transform;
+                _lvlEditorManager.board[x, y] = warpElement;
             }
         }
 

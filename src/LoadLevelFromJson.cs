@@ -3,8 +3,8 @@ using System.Collections;
 public class LoadLevelFromJson
 {
     private GameManager _gameManager;
-    public string levelNameAux = string.Empty;
-    public Color corAux;
+    public string loadedLevelName = string.Empty;
+    public Color finishColor;
     public LoadLevelFromJson(GameManager gameManager)
     {
         _gameManager = gameManager;
@@ -13,7 +13,7 @@ public class LoadLevelFromJson
     {
         // The coroutine blocks input, clears the level, and rebuilds the board from the JSON
         // resource. It spaces pieces 0.05 s apart and enables input again only at the end.
-        _gameManager.solutionRecorder.numberOfLevel = levelName ;
+        _gameManager.solutionRecorder.levelName = levelName ;
         _gameManager.colorManager.UpdateColors();
 
         int widthBoard = _gameManager.widthBoard;
@@ -45,7 +45,7 @@ public class LoadLevelFromJson
 
             // The camera and background are rebuilt only when the level name changes, so a restart
             // of the same level keeps them.
-            if (levelNameAux != levelName)
+            if (loadedLevelName != levelName)
             {
                 _gameManager.backgroundElementManager.CleanBackgroundPieces();
 				_gameManager.cameraCalculation.CameraOrtAndPosition(widthBoard);
@@ -56,11 +56,11 @@ public class LoadLevelFromJson
             {
                 int x = (int)rangeElement.position.x;
                 int y = (int)rangeElement.position.y;
-                int rangeIdx = rangeElement.range;
+                int range = rangeElement.range;
 
                 var GO = Object.Instantiate(_gameManager.rangeElementBlock_prefab, new Vector3(x, y, 0), Quaternion.identity);
                 _gameManager.colorManager.SetColorForObjectsOFLevel(GO.GetComponent<SpriteRenderer>());
-                GO.GetComponent<Box>().Init(rangeIdx);
+                GO.GetComponent<Box>().Init(range);
                 GO.transform.parent = _gameManager.levelGameObjectsHolder.transform;
                 _gameManager.board[x, y] = GO;
 
@@ -72,7 +72,7 @@ public class LoadLevelFromJson
                 int y = (int)goal.position.y;
 
                 var finish = Object.Instantiate(_gameManager.finish_prefab, new Vector3(x, y, 0), Quaternion.identity);
-                corAux = finish.GetComponent<SpriteRenderer>().color;
+                finishColor = finish.GetComponent<SpriteRenderer>().color;
                 finish.transform.parent = _gameManager.levelGameObjectsHolder.transform;
                 _gameManager.board[x, y] = finish;
 
@@ -82,11 +82,11 @@ public class LoadLevelFromJson
 			{
                 int x = (int)warpElement.position.x;
                 int y = (int)warpElement.position.y;
-                int rangeIdx = warpElement.range;
+                int range = warpElement.range;
 
                 var GO = Object.Instantiate(_gameManager.warpElementPrefab, new Vector3(x, y,0), Quaternion.identity);
                 _gameManager.colorManager.SetColorForObjectsOFLevel(GO.GetComponent<SpriteRenderer>());
-                GO.GetComponent<Box>().Init(rangeIdx);
+                GO.GetComponent<Box>().Init(range);
                 GO.transform.parent = _gameManager.levelGameObjectsHolder.transform;
                 _gameManager.board[x, y] = GO;
 
@@ -95,7 +95,7 @@ public class LoadLevelFromJson
 		}
 
         _gameManager.inputHandler.SetInputEnabled(true);
-		levelNameAux = levelName;
+		loadedLevelName = levelName;
 		// Resets the background alpha every time a level finishes loading.
 		BackgroundElement.INITIAL_ALPHA = 0.15f;
 		_gameManager._timeTracker.Start ();

@@ -6,7 +6,7 @@ public class SolutionLoader
 	private bool loaded = false;
 	public int index = 0;
 	private GameManager _gameManager;
-	public Solution solutionLoader = new Solution();
+	public Solution solution = new Solution();
 	private HintManager _hintManager;
 
 	public GameManager GameManager
@@ -45,19 +45,19 @@ public class SolutionLoader
 	/// Does nothing while steps are being recorded. Otherwise it clears the previous steps and
 	/// loads "&lt;level&gt;Solution". loaded records whether that asset exists.
 	/// </summary>
-	public void ReadSolution(string numberOfLevel)
+	public void ReadSolution(string levelName)
 	{
 		if(!_gameManager.SaveSolutionSteps)
 		{
             CleanSolutionLoader();
             // Resources.Load takes no extension, so this finds the .json file written by
             // SolutionRecorder.
-            if(Resources.Load<TextAsset>(numberOfLevel + "Solution") != null)
+            if(Resources.Load<TextAsset>(levelName + "Solution") != null)
 			{
 				loaded = true;
-				string jsonSolution = Resources.Load<TextAsset>(numberOfLevel + "Solution").ToString();
+				string jsonSolution = Resources.Load<TextAsset>(levelName + "Solution").ToString();
 				Debug.Log(jsonSolution);
-				solutionLoader = JsonUtility.FromJson<Solution>(jsonSolution);
+				solution = JsonUtility.FromJson<Solution>(jsonSolution);
 				DebugSolution();
 			}
             else
@@ -69,17 +69,17 @@ public class SolutionLoader
 	
 	public void DebugSolution()
 	{
-		foreach (SolutionStep solution in solutionLoader.solution)
+		foreach (SolutionStep step in solution.solution)
 		{
-			Debug.Log(solution.direction);
-			Debug.Log(solution.rangeElements.position);
-			Debug.Log(solution.rangeElements.range);
+			Debug.Log(step.direction);
+			Debug.Log(step.rangeElements.position);
+			Debug.Log(step.rangeElements.range);
 		}
 	}
 
 	public void CleanSolutionLoader()
 	{
-		solutionLoader.solution.Clear();
+		solution.solution.Clear();
 		index = 0;
 	}
 
@@ -97,8 +97,8 @@ public class SolutionLoader
 
 			// nHints must not exceed the number of loaded steps, or the indexing throws.
 			for (int i = index; i < nHints; i++){
-				Transform pos = CheckTouch(solutionLoader.solution[i].rangeElements.position);
-				yield return _gameManager.StartCoroutine(pos.GetComponent<Box>().ExtendBox(solutionLoader.solution[i].direction	));
+				Transform piece = CheckTouch(solution.solution[i].rangeElements.position);
+				yield return _gameManager.StartCoroutine(piece.GetComponent<Box>().ExtendBox(solution.solution[i].direction	));
 			}
 			index = nHints;
 			_gameManager.playerData.Hints-=1;

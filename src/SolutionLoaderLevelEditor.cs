@@ -21,7 +21,7 @@ public class SolutionLoaderLevelEditor
         _lvlEditorManager = lvlEditorManager;
         this.HintManager = new HintManager();
     }
-    public void ReadSolution(string numberOfLevel)
+    public void ReadSolution(string levelName)
     {
         // While solution steps are being recorded the stored solution is left untouched, so
         // recording is not overwritten by a load.
@@ -30,12 +30,11 @@ public class SolutionLoaderLevelEditor
             CleanSolutionLoader();
             // Solutions are looked up as a TextAsset named after the level plus "Solution"; when
             // none exists, loaded stays false and hints do nothing.
-            TextAsset solutionJson = (TextAsset)Resources.Load(numberOfLevel + "Solution", typeof(TextAsset));
+            TextAsset solutionJson = (TextAsset)Resources.Load(levelName + "Solution", typeof(TextAsset));
             if (solutionJson != null)
             {
                 loaded = true;
-                string Temp = solutionJson.ToString();
-                solution = JsonUtility.FromJson<Solution>(Temp);
+                solution = JsonUtility.FromJson<Solution>(solutionJson.ToString());
             }
             else
             {
@@ -54,8 +53,8 @@ public class SolutionLoaderLevelEditor
         // points at the next step to play.
         if (_lvlEditorManager.inputHandler.inputEnabled && loaded && index < solution.solution.Count)
         {
-            Transform transform = CheckTouch(solution.solution[index].rangeElements.position);
-            transform.GetComponent<BoxLevelEditor>().ExtendBox(solution.solution[index++].direction);
+            Transform piece = CheckTouch(solution.solution[index].rangeElements.position);
+            piece.GetComponent<BoxLevelEditor>().ExtendBox(solution.solution[index++].direction);
         }
     }
     /// <summary>

@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 public class SolutionRecorder
 {
-    public string numberOfLevel;
+    public string levelName;
     public Solution solutionRecord = new Solution();
 
     public void AddStep(SolutionStep solutionStep)
@@ -38,7 +38,7 @@ public class SolutionRecorder
     {
         foreach (SolutionStep step in solutionRecord.solution)
         {
-            Debug.Log(numberOfLevel);
+            Debug.Log(levelName);
             Debug.Log(step.direction);
             Debug.Log(step.rangeElements.position);
             Debug.Log(step.rangeElements.range);
@@ -49,7 +49,7 @@ public class SolutionRecorder
     {
         // The name "<level>Solution.json" is the asset that SolutionLoader loads as
         // "<level>Solution".
-        File.WriteAllText(Application.dataPath + "/Resources/" + numberOfLevel + "Solution.json", JsonUtility.ToJson(solutionRecord));
+        File.WriteAllText(Application.dataPath + "/Resources/" + levelName + "Solution.json", JsonUtility.ToJson(solutionRecord));
         LevelEditorManager.GetInstance().ResetValues();
     }
 }

@@ -291,7 +291,7 @@ public class UIButtons
 			_gameManager.isSelectingDirection = false;
 			_gameManager.selectedTransform = null;
 			_gameManager.backgroundElementManager.CleanBackgroundPieces();
-			_loadLevelFromJson.levelNameAux = string.Empty;
+			_loadLevelFromJson.loadedLevelName = string.Empty;
 
 			//set false all objetcs from levels
 			foreach (GameObject obj in _gameManager.objectsFromLevel) {

@@ -26,9 +26,9 @@ public class UIButtonsLevelEditor
         // expected to enable input again.
         _lvlEditorManager.solutionLoader.CleanSolutionLoader();
         _lvlEditorManager.inputHandler.SetInputEnabled(false);
-        string numberOfLevel = _lvlEditorManager.levelName(_lvlEditorManager.contador);
-        _lvlEditorManager.solutionLoader.ReadSolution(numberOfLevel);
-        _loadJson.LoadFromJson(numberOfLevel);
+        string levelName = _lvlEditorManager.levelName(_lvlEditorManager.contador);
+        _lvlEditorManager.solutionLoader.ReadSolution(levelName);
+        _loadJson.LoadFromJson(levelName);
         _lvlEditorManager.solutionRecorder.CleanSolution();
     }
     public void ActivateLevelEditor()
@@ -96,14 +96,14 @@ public class UIButtonsLevelEditor
             _lvlEditorManager.solutionLoader.index--;
         }
     }
-    public void NewLevel(int n)
+    public void NewLevel(int size)
     {
         // Sizes below 7 are ignored.
-        if (n >= 7)
+        if (size >= 7)
         {
             _lvlEditorManager.solutionLoader.CleanSolutionLoader();
             _lvlEditorManager.inputHandler.SetInputEnabled(false);
-            _lvlEditorManager.lvlEditor.NewLevel(n);
+            _lvlEditorManager.lvlEditor.NewLevel(size);
             _lvlEditorManager.solutionRecorder.CleanSolution();
             _lvlEditorManager.saveLevelChanges.SaveLevel(_lvlEditorManager.board, _lvlEditorManager.lvlEditor, _lvlEditorManager.lvlPackLoader.levelNames[_lvlEditorManager.contador]);
             _lvlEditorManager.RestartLevel();
