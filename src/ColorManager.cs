@@ -109,15 +109,15 @@ public class ColorManager
 		}
 		//Texto Superior
 		GameObject[] objs = GameObject.FindGameObjectsWithTag("TextOut");
-		Text[] textMeshes = new Text[objs.Length];
+		Text[] textsOut = new Text[objs.Length];
 		for (int i = 0; i < objs.Length; i++)
 		{
 			// Every object tagged TextOut must have a Text component, or the colouring loop below
 			// hits a null.
-			textMeshes[i] = objs[i].GetComponent<Text>();
+			textsOut[i] = objs[i].GetComponent<Text>();
 		}
 
-		foreach (var item in textMeshes)
+		foreach (var item in textsOut)
 		{
 			item.color = primaryColor;
 		}
@@ -139,12 +139,12 @@ public class ColorManager
         currentSecundaryColor = secundaryColor;
 	}
 
-	public void SetColorForObjectsOFLevel(SpriteRenderer GO)
+	public void SetColorForObjectsOFLevel(SpriteRenderer spriteRenderer)
 	{
-		if (GO.gameObject.tag == "touchable" || GO.gameObject.tag == "warp")
+		if (spriteRenderer.gameObject.tag == "touchable" || spriteRenderer.gameObject.tag == "warp")
 		{
-			GO.color = PrimaryColor();
-			GO.gameObject.GetComponentInChildren<TextMesh>().color = SecundaryColor();
+			spriteRenderer.color = PrimaryColor();
+			spriteRenderer.gameObject.GetComponentInChildren<TextMesh>().color = SecundaryColor();
 		}
 	}
 
@@ -158,20 +158,17 @@ public class ColorManager
         Color nextColorPrimary = PrimaryColor();
         Color nextColorSecundary = SecundaryColor();
 
-        Color current_aux = new Color();
-        Color current_sec_aux = new Color();
-
         float time = 0;
         // Steps are per frame, not per second. Color.Lerp clamps t at 1, so the target is reached
         // at t 1.02 (34 steps). The remaining steps up to 1.98 (67 in all) reapply it, each one
         // scanning every object.
         while (time <= 2)
         {
-            current_aux = Color.Lerp(currentColorPrimaryTemp, nextColorPrimary, time);
-            current_sec_aux = Color.Lerp(currentColorSecundaryTemp, nextColorSecundary, time);
+            Color colorPrimary = Color.Lerp(currentColorPrimaryTemp, nextColorPrimary, time);
+            Color colorSecundary = Color.Lerp(currentColorSecundaryTemp, nextColorSecundary, time);
 
 
-            SetColorForAllObjects(current_aux, current_sec_aux);
+            SetColorForAllObjects(colorPrimary, colorSecundary);
 
             time += 0.03f;
             yield return new WaitForEndOfFrame();

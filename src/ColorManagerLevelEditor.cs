@@ -87,18 +87,18 @@ public class ColorManagerLevelEditor
 
         // Every Text gets the secondary colour first; the "TextOut" texts below are set to primary
         // afterwards, so this order decides which colour they keep.
-        var buttons = Object.FindObjectsOfType<Text>();
-        foreach (Text button in buttons)
+        var texts = Object.FindObjectsOfType<Text>();
+        foreach (Text text in texts)
         {
 
-            button.color = secundaryColor;
+            text.color = secundaryColor;
         }
 
-        var btsOut = GameObject.FindGameObjectsWithTag("TextOut");
-        Text[] textsOut = new Text[btsOut.Length];
-        for (int i = 0; i < btsOut.Length; i++)
+        var objectsOut = GameObject.FindGameObjectsWithTag("TextOut");
+        Text[] textsOut = new Text[objectsOut.Length];
+        for (int i = 0; i < objectsOut.Length; i++)
         {
-            textsOut[i] = btsOut[i].GetComponent<Text>();
+            textsOut[i] = objectsOut[i].GetComponent<Text>();
         }
 
         foreach (Text text in textsOut)
@@ -122,12 +122,12 @@ public class ColorManagerLevelEditor
         currentSecundaryColor = secundaryColor;
     }
 
-    public void SetColorForObjectsOFLevel(SpriteRenderer GO)
+    public void SetColorForObjectsOFLevel(SpriteRenderer spriteRenderer)
     {
-        if (GO.gameObject.tag == "touchable")
+        if (spriteRenderer.gameObject.tag == "touchable")
         {
-            GO.color = PrimaryColor();
-            GO.gameObject.GetComponentInChildren<TextMesh>().color = SecundaryColor();
+            spriteRenderer.color = PrimaryColor();
+            spriteRenderer.gameObject.GetComponentInChildren<TextMesh>().color = SecundaryColor();
         }
     }
 
@@ -136,15 +136,8 @@ public class ColorManagerLevelEditor
     /// </summary>
     public void LerpColors()
     {
-        Color currentPrimary = currentPrimaryColor;
-        Color currentSecundary = currentSecundaryColor;
-
         Color primaryNext = PrimaryColor();
         Color secundaryNext = SecundaryColor();
-        Color colorPrimary; colorPrimary = new Color();
-        Color colorSecundary; colorSecundary = new Color();
-        colorPrimary = primaryNext;
-        colorSecundary = secundaryNext;
         SetColorForAllObjects(primaryNext, secundaryNext);
     }
 }

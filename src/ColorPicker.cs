@@ -9,12 +9,11 @@ public class ColorPicker : MonoBehaviour
     public List<Color> primaryColor = new List<Color>();
     public List<Color> secundaryColor = new List<Color>();
 
-    public LevelPack LoadLevelPackConfig(int packCount)
+    public LevelPack LoadLevelPackConfig(int packId)
     {
-        // The pack file for packCount must exist; a missing resource makes ToString fail on null.
-        string dataAsJson = Resources.Load<TextAsset>("level_packs_" + packCount).ToString();
-        LevelPack loadedLevelPack = JsonUtility.FromJson<LevelPack>(dataAsJson);
-        return loadedLevelPack;
+        // The pack file for packId must exist; a missing resource makes ToString fail on null.
+        string dataAsJson = Resources.Load<TextAsset>("level_packs_" + packId).ToString();
+        return JsonUtility.FromJson<LevelPack>(dataAsJson);
     }
 
     /// <summary>
@@ -70,16 +69,16 @@ public class ColorPicker : MonoBehaviour
         if (Application.isPlaying)
         {
             // Spreads pack colours to the per-level lists at ten levels per pack. Levels 0–9 take
-            // pack 0 and 10–19 take pack 1. count starts at -1 so that j 0 lifts it to 0.
-            int count = -1;
+            // pack 0 and 10–19 take pack 1. packIndex starts at -1 so that j 0 lifts it to 0.
+            int packIndex = -1;
             for (int j = 0; j < GameManager.GetInstance().colorManager.LvlPackLoader.colorPrimaryPack.Count; j++)
             {
                 if (j % 10 == 0)
                 {
-                    count++;
+                    packIndex++;
                 }
-                GameManager.GetInstance().colorManager.LvlPackLoader.colorPrimaryPack[j] = primaryColor[count];
-                GameManager.GetInstance().colorManager.LvlPackLoader.colorSecundaryPack[j] = secundaryColor[count];
+                GameManager.GetInstance().colorManager.LvlPackLoader.colorPrimaryPack[j] = primaryColor[packIndex];
+                GameManager.GetInstance().colorManager.LvlPackLoader.colorSecundaryPack[j] = secundaryColor[packIndex];
             }
         }
     }

@@ -25,11 +25,10 @@ public class LevelPackConfigLevelEditor
 
     public LevelEditorManager LvlEditorManager { get => _lvlEditorManager; set => _lvlEditorManager = value; }
 
-    public LevelPack LoadLevelPackConfig(int packCount)
+    public LevelPack LoadLevelPackConfig(int packId)
     {
-        string json = Resources.Load<TextAsset>("level_packs_" + packCount).ToString();
-        LevelPack config = JsonUtility.FromJson<LevelPack>(json);
-        return config;
+        string json = Resources.Load<TextAsset>("level_packs_" + packId).ToString();
+        return JsonUtility.FromJson<LevelPack>(json);
     }
 
     public int GetPacksCount()

@@ -29,13 +29,11 @@ public class LevelPackLoader
         this.RemoteConfig = _gameManager._remoteConfig;
         SaveLevelsIndexInList();
     }
-    public LevelPack LoadLevelPackConfig(int packCount)
+    public LevelPack LoadLevelPackConfig(int packId)
     {
-        string levels = RemoteConfig.GetPackJson(packCount);
+        string packJson = RemoteConfig.GetPackJson(packId);
 
-        LevelPack levelPackData = JsonUtility.FromJson<LevelPack>(levels);
-
-        return levelPackData;
+        return JsonUtility.FromJson<LevelPack>(packJson);
     }
     public int GetPacksCount()
     {
