@@ -20,8 +20,7 @@ class FlyAwayExitAnimation : MonoBehaviour {
 			// the target and never quite reaches it.
 			transform.localPosition = Vector3.Lerp(transform.localPosition, _targetPosition, Time.fixedDeltaTime * 2);
 
-			Color newColor = Color.Lerp(_spriteRenderer.color, _targetColor, Time.fixedDeltaTime * 5);
-			_spriteRenderer.color = newColor;
+			_spriteRenderer.color = Color.Lerp(_spriteRenderer.color, _targetColor, Time.fixedDeltaTime * 5);
 		}
 	}
 

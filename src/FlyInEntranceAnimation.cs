@@ -22,8 +22,7 @@ public class FlyInEntranceAnimation : MonoBehaviour
 
             // Colour uses factor 0.5 against 2 for position, so the fade-in finishes well after
             // the move.
-            Color newColor = Color.Lerp(_spriteRenderer.color, _targetColor, Time.fixedDeltaTime * 0.5f);
-            _spriteRenderer.color = newColor;
+            _spriteRenderer.color = Color.Lerp(_spriteRenderer.color, _targetColor, Time.fixedDeltaTime * 0.5f);
         }
     }
 

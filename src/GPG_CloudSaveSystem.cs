@@ -155,8 +155,7 @@ public class GPG_CloudSaveSystem
     byte[] ToBytes()
     {
         Debug.Log("TOBYTES: " +  _saveGameString);
-        byte[] bytes = Encoding.UTF8.GetBytes(_saveGameString);
-        return bytes;
+        return Encoding.UTF8.GetBytes(_saveGameString);
     }
 
     string FromBytes(byte[] bytes)

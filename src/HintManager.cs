@@ -11,8 +11,6 @@ public class HintManager
     public int GetHintPersistance(int currentLevel) {
         // Increments the count for the level and returns the new value, so the first call returns
         // 1.
-        int hintAuxiliar = hintsPersistance[currentLevel];
-        hintAuxiliar++;
-        return hintsPersistance[currentLevel] = hintAuxiliar;
+        return ++hintsPersistance[currentLevel];
     }
 }

@@ -249,9 +249,7 @@ public class LastLevelFinishAnimator : MonoBehaviour, ILevelFinishAnimator
 
         yield return new WaitForEndOfFrame();
 
-        FadeBetweenModes fade = _gameManager.fadeBetweenModes;
-
-        fade.PlayFade(_gameManager.colorManager.SecundaryColor(), timeOfFade);
+        _gameManager.fadeBetweenModes.PlayFade(_gameManager.colorManager.SecundaryColor(), timeOfFade);
         // The level objects are hidden after timeBetweenFade (0.25 s), partway through the 0.5 s
         // fade, while the fade covers the screen.
         yield return new WaitForSeconds(timeBetweenFade);

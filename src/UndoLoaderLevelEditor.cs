@@ -21,7 +21,7 @@ public class UndoLoaderLevelEditor  {
     public int undo_id = -1;
 	public void SaveUndo(BoxLevelEditor box){
 		// Copies blocksTemp, because the shared list is cleared for the next move.
-		UndoInfoLevelEditor undo = new UndoInfoLevelEditor(box, new List<GameObject>(blocksTemp.ToArray()));
+		UndoInfoLevelEditor undo = new UndoInfoLevelEditor(box, new List<GameObject>(blocksTemp));
 		undos.Add(undo);
 		undo_id++;
 		blocksTemp.Clear();
