@@ -94,10 +94,6 @@ public class BackgroundElementManager
     /// </summary>
     public IEnumerator CreateBackground(int rows)
     {
-        float bgElementCount = rows * rows;
-        float timePerElement = BACKGROUND_APPEAR_TIME_SECS / bgElementCount;
-        float lastTimeCheckPoint = Time.realtimeSinceStartup;
-
         for (int i = 0; i < rows; i++)
         {
             for (int j = 0; j < rows; j++)

@@ -105,9 +105,8 @@ public class BackgroundLevelEditor
             for (int j = 0; j < rows; j++)
             {
 
-                // Instatiate the object and the sprite renderer.
+                // Instatiate the object.
                 GameObject newBackgroundElement = GameObject.Instantiate<GameObject>(backgroundPiece, new Vector2(j, i), Quaternion.identity);
-                SpriteRenderer newBackgroundElementRenderer = newBackgroundElement.GetComponent<SpriteRenderer>();
                 // 0.8 scale leaves a 0.2 world-unit gap between neighbouring tiles.
                 newBackgroundElement.transform.localScale = new Vector2(0.8f, 0.8f);
                 // Set the parent to be the background to be easier to find.
