@@ -69,16 +69,16 @@ public class ColorPicker : MonoBehaviour
         if (Application.isPlaying)
         {
             // Spreads pack colours to the per-level lists at ten levels per pack. Levels 0–9 take
-            // pack 0 and 10–19 take pack 1. packIndex starts at -1 so that j 0 lifts it to 0.
-            int packIndex = -1;
+            // pack 0 and 10–19 take pack 1. count starts at -1 so that j 0 lifts it to 0.
+            int count = -1;
             for (int j = 0; j < GameManager.GetInstance().colorManager.LvlPackLoader.colorPrimaryPack.Count; j++)
             {
                 if (j % 10 == 0)
                 {
-                    packIndex++;
+                    count++;
                 }
-                GameManager.GetInstance().colorManager.LvlPackLoader.colorPrimaryPack[j] = primaryColor[packIndex];
-                GameManager.GetInstance().colorManager.LvlPackLoader.colorSecundaryPack[j] = secundaryColor[packIndex];
+                GameManager.GetInstance().colorManager.LvlPackLoader.colorPrimaryPack[j] = primaryColor[count];
+                GameManager.GetInstance().colorManager.LvlPackLoader.colorSecundaryPack[j] = secundaryColor[count];
             }
         }
     }

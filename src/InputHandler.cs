@@ -523,7 +523,7 @@ private float GetMinimumSwipeScreenDistance()
         float shortestDistance = float.MaxValue;
         // Only the single closest touchable counts, and only if it lies within 0.7 world units;
         // otherwise null is returned.
-        const float MAXIMUM_RADIUS = 0.7f;
+        float MAXIMUM_RADIUS = 0.7f;
         //Find the transform which is closest to the touched position
         GameObject levelGameObjectsHolder = GameObject.Find("LevelGameObjectsHolder");
         // GameObject.Find returns null when no "LevelGameObjectsHolder" exists, and this line
